@@ -200,10 +200,12 @@ public class GameController : MonoBehaviour
 
 	public void StealBoxes(int newBoxValue)
 	{
+		if (gameOver)
+		{
+			return;
+		}//nothing left to steal after game over
 		boxesLeft -= newBoxValue;
 		UpdateBoxes ();
-		// Can fire again on every later theft, as nothing here stops further calls once boxes
-		// reach zero.
 		if (boxesLeft <= 0)
 		{
 			player.DestroyPlayer();

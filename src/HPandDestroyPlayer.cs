@@ -45,6 +45,10 @@ public class HPandDestroyPlayer : MonoBehaviour
 			DestroyPlayer();
 			gameController.GameOver();
 		}//if hp = 0
+		if (hp == 100 && Time.time > secondBang){
+			//Instantiate particle effect on medium tank collision with this
+			Instantiate (particle, transform.position, Quaternion.Euler (-90.0f, 0.0f, 0.0f));
+		}//hp = 100 && time > explosion
 
 	}//FixedUpdate
 
@@ -68,11 +72,5 @@ public class HPandDestroyPlayer : MonoBehaviour
 		secondBang = Time.time + 1.08f;
 		// Marks the player as dead so FixedUpdate stops calling this.
 		hp = 100;
-		// Checked right after secondBang is set, so Time.time is never beyond it yet and this
-		// particle does not spawn.
-		if (hp == 100 && Time.time > secondBang){
-			//Instantiate particle effect on medium tank collision with this
-			Instantiate (particle, transform.position, Quaternion.Euler (-90.0f, 0.0f, 0.0f));
-		}//hp = 100 && time > explosion
 	}//destroy player
 }//HPandDesign player
