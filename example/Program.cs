@@ -8,7 +8,7 @@ using UnityEngine.UI;
 // The host's part: builds the scenes, feeds keys and mouse frame by frame, shows the HUD and plays the page.
 public static class Host
 {
-	static readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
+	static readonly Dictionary<string, string> shown = new Dictionary<string, string>();
 	static string apiObject, apiCallback;
 
 	public static void Main()
@@ -22,6 +22,7 @@ public static class Host
 	public static void Start()
 	{
 		UnityEngine.Random.InitState(1);
+		shown.Clear();
 		Engine.BuildScene = Scenes.Build;
 		Engine.Page = Page;
 		Application.LoadLevel(0);
@@ -76,9 +77,9 @@ public static class Host
 			Engine.Step();
 			foreach (Text hud in UnityEngine.Object.FindObjectsOfType<Text>())
 			{
-				if (hud.text != shown.GetValueOrDefault(hud, ""))
-					Console.WriteLine(Time.frameCount + " " + hud.gameObject.name + ": " + hud.text);
-				shown[hud] = hud.text;
+				if (hud.text != shown.GetValueOrDefault(hud.name, ""))
+					Console.WriteLine(Time.frameCount + " " + hud.name + ": " + hud.text);
+				shown[hud.name] = hud.text;
 			}
 		}
 	}

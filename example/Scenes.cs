@@ -31,6 +31,7 @@ public static class Scenes
 
 		var target = Make("Intro target", null, 4, 0, "Enemy");
 		Sphere(target, 1.5f, false);
+		target.AddComponent<Rigidbody>();
 		var parts = target.AddComponent<PlayerParentControl>();
 		parts.hp = 3;
 		parts.radius = 6;
@@ -128,7 +129,7 @@ public static class Scenes
 			Enemy(turret, 2, 2, explosion);
 			var gun = turret.AddComponent<EnemyTrackShoot>();
 			gun.speed = 90;
-			gun.fireRate = 2.5f;
+			gun.fireRate = 4;
 			gun.shell = shell;
 			gun.shellSpawn = Make("Shell spawn", turret.transform, 0, 1.5f).transform;
 		}

@@ -24,7 +24,7 @@ public class JobTests : Play
 		Run("10");
 		float[] heights = target.GetComponentsInChildren<Rigidbody>().Select(b => b.transform.position.y).ToArray();
 		Assert.All(heights, y => Assert.True(y > 0));
-		Assert.Equal(3, heights.Distinct().Count());
+		Assert.Equal(heights.Length, heights.Distinct().Count());
 		Assert.Single(All<ParticleDestroy>());
 		Run("239");
 		Assert.True(target != null);
