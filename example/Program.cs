@@ -51,8 +51,8 @@ public static class Host
 			GameObject.Find(apiObject)?.SendMessage(apiCallback, line.Trim().Substring(5).Trim());
 		else if (words[0] == "login")
 			Console.WriteLine("page: no initAPI call to answer");
-		else if (words[0] == "submit" && words.Length > 2)
-			UnityEngine.Object.FindObjectsOfType<KongAPILoad.KongregateAPI>().FirstOrDefault()?.Submit(string.Join(" ", words[1..^1]), int.Parse(words[^1]));
+		else if (words[0] == "submit" && words.Length > 2 && int.TryParse(words[^1], out int value))
+			UnityEngine.Object.FindObjectsOfType<KongAPILoad.KongregateAPI>().FirstOrDefault()?.Submit(string.Join(" ", words[1..^1]), value);
 		else if (words[0] == "show")
 			Show();
 		else if (int.TryParse(words[0], out int frames))

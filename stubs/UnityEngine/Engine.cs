@@ -177,7 +177,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public enum RigidbodyConstraints { None, FreezeAll }
+	public enum RigidbodyConstraints { None }
 
 	public class Rigidbody : Component
 	{
