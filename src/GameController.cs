@@ -87,8 +87,8 @@ public class GameController : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		// Counts rendered frames, not seconds: at 100 frames per second, 3000 frames shows as 30.
-		timescore = Time.frameCount;
+		// Counts physics steps since this game started, not seconds: 3000 steps shows as 30.
+		timescore = timescore + 1;
 		timedisplay.text = "" + Mathf.RoundToInt (timescore / 100);
 	}//fixed update
 
@@ -234,7 +234,7 @@ public class GameController : MonoBehaviour
 	{
 		finalDamageScore = score;
 		finalBoxScore = boxesLeft;
-		// Same frame-based time as the HUD, e.g. 4500 frames gives 45.
+		// Same step-based time as the HUD, e.g. 4500 steps gives 45.
 		finalTimeScore =  Mathf.RoundToInt (timescore / 100);
 		// Example: 12 damage, 15 boxes, 45 time gives 72.
 		finalScore = finalDamageScore + finalBoxScore + finalTimeScore;

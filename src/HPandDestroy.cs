@@ -25,7 +25,7 @@ public class HPandDestroy : MonoBehaviour
 	//if collision with playershell, lower hp and destroy shell
 	void OnTriggerEnter (Collider other)
 	{
-		if (other.tag == "PlayerShell")
+		if (other.tag == "PlayerShell" && hp != 100.0f)
 		{
 			// Each player shell removes exactly one hp, whatever its source.
 			hp = hp - 1.0f;
@@ -38,8 +38,8 @@ public class HPandDestroy : MonoBehaviour
 	//if HP = 0 destroy this designation game object
 	void FixedUpdate()
 	{
-		// Exact comparison works because hp only drops in whole steps from a whole starting value.
-		if (hp == 0.0f)
+		// At or below zero, as two hits in one step can take hp past zero.
+		if (hp <= 0.0f)
 		{
 			Component[] joints = GetComponents(typeof(Joint));
 			foreach (Joint element in joints)

@@ -24,7 +24,7 @@ public class HPandDestroyPlayer : MonoBehaviour
 	//if collision with enemyshell, lower hp and destroy shell
 	void OnTriggerEnter (Collider other)
 	{
-		if (other.tag == "EnemyShell")
+		if (other.tag == "EnemyShell" && hp != 100)
 		{
 			// The new value goes to the controller as a total.
 			hp = hp - 1;

@@ -18,8 +18,8 @@ public class PlayerParentControl : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		// Exact hp match; here hp goes down only in steps of one.
-		if (hp == 0.0f)
+		// At or below zero, as two hits in one step can take hp past zero.
+		if (hp <= 0.0f)
 		{
 			Component[] joints = GetComponentsInChildren(typeof(Joint));
 			foreach (Joint element in joints)

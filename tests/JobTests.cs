@@ -20,6 +20,11 @@ public class JobTests : Play
 	public void J2_IntroTargetBreaksApartAndTheTurretStops()
 	{
 		Transform target = GameObject.Find("Intro target").transform;
+		// Two shells in one step take the last hp past zero.
+		target.GetComponent<PlayerParentControl>().hp = 1;
+		Until(() => All<MoveForward>().Any());
+		GameObject shell = All<MoveForward>()[0].gameObject;
+		UnityEngine.Object.Instantiate(shell, shell.transform.position, shell.transform.rotation);
 		Until(() => target.GetComponentsInChildren<Rigidbody>()[0].useGravity);
 		Run("10");
 		float[] heights = target.GetComponentsInChildren<Rigidbody>().Select(b => b.transform.position.y).ToArray();
@@ -182,13 +187,15 @@ public class JobTests : Play
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Contains("boxes: 20 Boxes left", shown);
 		Assert.Equal("", Hud("gameOverText"));
+		Run("159");
+		Assert.Equal("2", Hud("timedisplay"));
 	}
 
 	[Fact]
 	public void J12_TimeCountsFramesByHundreds()
 	{
-		Run("click", "250");
-		Assert.Equal(Mathf.RoundToInt(Time.frameCount / 100f).ToString(), Hud("timedisplay"));
+		Run("100", "click", "260");
+		Assert.Equal("3", Hud("timedisplay"));
 	}
 
 	[Fact]

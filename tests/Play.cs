@@ -14,6 +14,7 @@ public abstract class Play
 	protected Play()
 	{
 		Console.SetOut(printed);
+		Time.frameCount = 0;
 		Host.Start();
 	}
 

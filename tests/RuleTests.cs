@@ -50,9 +50,8 @@ public class RuleTests : Play
 		game.StealBoxes(5);
 		Run("250");
 		game.GameOver();
-		int time = Mathf.RoundToInt(Time.frameCount / 100f);
-		Assert.Equal("Time survived -- " + time, Hud("sbTime"));
-		Assert.Equal("Your score -- " + (12 + 15 + time), Hud("sbFinal"));
+		Assert.Equal("Time survived -- 3", Hud("sbTime"));
+		Assert.Equal("Your score -- " + (12 + 15 + 3), Hud("sbFinal"));
 	}
 
 	[Fact]
