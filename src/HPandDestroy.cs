@@ -45,7 +45,7 @@ public class HPandDestroy : MonoBehaviour
 			foreach (Joint element in joints)
 			{
 				// Removing the joints lets this piece fall free of the tank.
-				Destroy (element as Joint);
+				Destroy (element);
 			}//destroy joints
 
 			rb.useGravity = true;

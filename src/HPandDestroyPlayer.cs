@@ -57,7 +57,7 @@ public class HPandDestroyPlayer : MonoBehaviour
 		Component[] joints = GetComponents(typeof(Joint));
 		foreach (Joint element in joints)
 		{
-			Destroy (element as Joint);
+			Destroy (element);
 		}//destroy joints
 		
 		rb.useGravity = true;

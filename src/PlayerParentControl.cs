@@ -24,7 +24,7 @@ public class PlayerParentControl : MonoBehaviour
 			Component[] joints = GetComponentsInChildren(typeof(Joint));
 			foreach (Joint element in joints)
 			{
-				Destroy (element as Joint);
+				Destroy (element);
 			}//destroy joints
 
 			Rigidbody[] rigidbodies = GetComponentsInChildren<Rigidbody>();
