@@ -216,7 +216,7 @@ public class GameController : MonoBehaviour
 
 	public void GameOver()
 	{
-		// endTimes is recorded but the time score uses the frame counter.
+		// endTimes is recorded but the time score uses the step counter.
 		endTimes = Time.time;
 		CalculateScore ();
 		gameOverText.text = "Game Over";

@@ -71,4 +71,4 @@ public class HPandDestroy : MonoBehaviour
 			Instantiate (particle, transform.position, Quaternion.Euler (-90.0f, 0.0f, 0.0f));
 		}//hp = 100 && time > explosion
 	}//FixedUpdate
-}//Design
+}//HPandDestroy

@@ -73,4 +73,4 @@ public class HPandDestroyPlayer : MonoBehaviour
 		// Marks the player as dead so FixedUpdate stops calling this.
 		hp = 100;
 	}//destroy player
-}//HPandDesign player
+}//HPandDestroy player

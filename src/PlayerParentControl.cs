@@ -44,4 +44,4 @@ public class PlayerParentControl : MonoBehaviour
 		}//hp = 0
 
 	}//FixedUpdate
-}//Design
+}//PlayerParentControl
