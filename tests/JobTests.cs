@@ -8,7 +8,7 @@ using Xunit;
 public class JobTests : Play
 {
 	[Fact]
-	public void J1_IntroTankFiresAtItsTarget()
+	public void IntroTankFiresAtItsTarget()
 	{
 		Run("40");
 		MoveForward[] shells = All<MoveForward>();
@@ -17,7 +17,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J2_IntroTargetBreaksApartAndTheTurretStops()
+	public void IntroTargetBreaksApartAndTheTurretStops()
 	{
 		Transform target = GameObject.Find("Intro target").transform;
 		// Two shells in one step take the last hp past zero.
@@ -40,7 +40,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J3_StartButtonLoadsTheGame()
+	public void StartButtonLoadsTheGame()
 	{
 		string shown = Run("click", "1");
 		Assert.Equal(1, Application.loadedLevel);
@@ -50,7 +50,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J4_TracksDriveTheTankWithinTheBoundary()
+	public void TracksDriveTheTankWithinTheBoundary()
 	{
 		Run("click", "30 a", "30 d");
 		Transform tank = GameObject.Find("Player tracks").transform;
@@ -66,7 +66,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J5_TurretAimsAtTheMouseAndFiresAtItsRate()
+	public void TurretAimsAtTheMouseAndFiresAtItsRate()
 	{
 		Run("click", "20 fire mouse 600 300");
 		Transform turret = GameObject.Find("Player turret").transform;
@@ -78,7 +78,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J6_WavesBeginAfterStartWaitAndStopAtGameOver()
+	public void WavesBeginAfterStartWaitAndStopAtGameOver()
 	{
 		Run("click", "100");
 		Assert.Empty(All<EnemyTrackForward>());
@@ -90,7 +90,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J7_EnemiesDriveAtTheBoxesAndShoot()
+	public void EnemiesDriveAtTheBoxesAndShoot()
 	{
 		Run("click", "101");
 		Transform td = All<TDShoot>().Single().transform;
@@ -114,7 +114,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J8_ShellsDamageAndDestroyAnEnemy()
+	public void ShellsDamageAndDestroyAnEnemy()
 	{
 		Run("click", "101");
 		HPandDestroy hull = All<HPandDestroy>().Single();
@@ -133,7 +133,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J9_EnemyShellsTakeHeartsUntilTheTankBreaks()
+	public void EnemyShellsTakeHeartsUntilTheTankBreaks()
 	{
 		Run("click");
 		HPandDestroyPlayer body = Find<HPandDestroyPlayer>("Player body");
@@ -153,7 +153,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J10_EnemiesStealTheBoxesUntilNoneAreLeft()
+	public void EnemiesStealTheBoxesUntilNoneAreLeft()
 	{
 		Run("click", "1");
 		HPandDestroyPlayer body = Find<HPandDestroyPlayer>("Player body");
@@ -170,7 +170,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J11_GameOverShowsTheScoreAndRRestarts()
+	public void GameOverShowsTheScoreAndRRestarts()
 	{
 		Run("click");
 		string shown = Until(() => Hud("restartText") == "press 'R' to restart");
@@ -192,14 +192,14 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J12_TimeCountsFramesByHundreds()
+	public void TimeCountsStepsByHundreds()
 	{
 		Run("100", "click", "260");
 		Assert.Equal("3", Hud("timedisplay"));
 	}
 
 	[Fact]
-	public void J13_ArenaRemovesTanksThatLeaveButNotShells()
+	public void ArenaRemovesTanksThatLeaveButNotShells()
 	{
 		Run("click", "101 mouse 400 600", "1 fire");
 		Transform tank = All<EnemyTrackForward>().Single().transform;
@@ -217,7 +217,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J14_MTogglesTheSound()
+	public void MTogglesTheSound()
 	{
 		Run("1 m", "5");
 		Assert.Equal(0, AudioListener.volume);
@@ -226,7 +226,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J15_ExplosionLightGrowsThenShrinksAndGoes()
+	public void ExplosionLightGrowsThenShrinksAndGoes()
 	{
 		Until(() => All<ExplosionLighting>().Any());
 		Light light = All<Light>().Single();
@@ -242,7 +242,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void J16_KongregateConnectsAndTakesStats()
+	public void KongregateConnectsAndTakesStats()
 	{
 		typeof(KongAPILoad.KongregateAPI).GetProperty("Connected").SetValue(null, false);
 		Host.Start();
